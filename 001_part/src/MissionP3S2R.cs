@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class MissionP3S2R : MonoBehaviour {
+	
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+
+[System.Serializable]
+public class TimedObjectDestructor : MonoBehaviour {
+	public float timeOut = 1.000000F;
+	public bool detachChildren = false;
+
+	public void  Awake (){
+		Invoke ("DestroyNow", timeOut);
+	}
+
+	public void  DestroyNow (){
+		if (detachChildren) {
+			transform.DetachChildren ();
+		}
+		DestroyObject (gameObject);
+	}
+}
