@@ -24,8 +24,8 @@ public class GameControllerP2S7 : MonoBehaviour {
 				playTime += diff; 
 				pauseTime = 0;
 			}
-			float secs = (Constants.phase2LevelTime[4] - (Time.time - playTime)) % 60;
-			float mins = (Constants.phase2LevelTime[4] - (Time.time - playTime)) / 60;
+			float secs = Mathf.Floor((Constants.phase2LevelTime[4] - (Time.time - playTime)) % 60);
+			float mins = Mathf.Floor((Constants.phase2LevelTime[4] - (Time.time - playTime)) / 60);
 			if(mins < 0)
 				mins = 0;
 			time.text = string.Format("{0:00}:{1:00}", mins, secs);

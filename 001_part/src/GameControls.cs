@@ -292,6 +292,7 @@ public class GameControls : MonoBehaviour
         if (Variables.LevelTimer == 0)
         {
             Variables.LevelTimer = Time.time;
+            myPauseTimer = 0;
         }
 
         // Moves the clock's start forward by the length of the wait. Example: clock started at 10

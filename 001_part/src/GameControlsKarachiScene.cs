@@ -246,6 +246,7 @@ public class GameControlsKarachiScene : MonoBehaviour
         if (Variables.LevelTimer == 0)
         {
             Variables.LevelTimer = Time.time;
+            myPauseTimer = 0;
         }
 
         // The wait is added to the clock's start. Example: start 10 and a wait from 40 to 50 give

@@ -18,6 +18,7 @@ public class MissionP3S2 : MonoBehaviour {
 		Variables.phase1Over = true;
 		aud = gameObject.GetComponents<AudioSource>();
 		obstacle = GameObject.Find("BigEquipmentObstacle").gameObject;
+		bigLifter = false;
 	}
 	
 	void OnCollisionEnter (Collision col)

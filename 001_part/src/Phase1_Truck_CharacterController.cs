@@ -51,7 +51,7 @@ public class Phase1_Truck_CharacterController : MonoBehaviour {
 				else
 					Variables.truckSpeed = 0;
 			}
-			if(Input.GetKey("down") || Input.touchCount > 0)
+			if(Input.GetKey("down"))
 			{
 				if(Variables.truckSpeed <= Constants.truckStartingSpeed && Variables.truckSpeed > 0)
 				{
