@@ -201,6 +201,6 @@ public class BetweenLevelsTests
 		Assert.False(Scene.bubble.bubble.activeSelf);
 		Assert.True(Variables.giveControlsToPlayer);
 		Scene.Run(1);
-		Assert.NotEqual("", clock.text);
+		Assert.Equal(string.Format("{0:00}:{1:00}", Constants.LevelTime[1] / 60, Constants.LevelTime[1] % 60), clock.text);
 	}
 }
