@@ -26,7 +26,8 @@ public class BuildingTests
 	[Fact]
 	public void ReachTheSiteAndClearTheBushes()
 	{
-		Scene.Load("Site");
+		Scene.Load("Site", "Menu", "Site", "Next");
+		Scene.Add<GameControllerP2S1>("GameController");
 		GameObject truck = new GameObject("Truck", typeof(MissionP2S2), typeof(AudioSource), typeof(AudioSource), typeof(AudioSource));
 		GameObject arrow = new GameObject("Arrow") { tag = "Arrow" };
 		arrow.transform.parent = truck.transform;
@@ -36,10 +37,10 @@ public class BuildingTests
 		m.bushes = new[] { new GameObject("Bush", typeof(Collider)) { tag = "Bushes" }, new GameObject("Bush", typeof(Collider)) { tag = "Bushes" } };
 		Collider site = new GameObject("Site", typeof(Collider)) { tag = "ConstructionSite" }.GetComponent<Collider>();
 		Transform traffic = Scene.Add<TrafficMovementP2S1>("Traffic").transform;
-		GameControllerP2S1.bushesScene = false;
+		GameControllerP2S1.bushesScene = true;
 		TrafficMovementP2S1.move = true;
 		Variables.tempScore = 0;
-		Variables.scene = 0;
+		Variables.scene = 2;
 		Scene.Run(1);
 		truck.SendMessage("OnTriggerEnter", site);
 		Scene.Run(1);
@@ -50,7 +51,8 @@ public class BuildingTests
 		truck.SendMessage("OnTriggerEnter", m.bushes[0].GetComponent<Collider>());
 		Assert.Equal(10, Variables.tempScore);
 		truck.SendMessage("OnTriggerEnter", m.bushes[1].GetComponent<Collider>());
-		Scene.Run(1);
+		Scene.Run(100);
+		Assert.Equal("Site", Application.loadedLevelName);
 		Assert.Equal(Constants.messages[2], Scene.bubble.messageText.text);
 		Assert.Equal(2, Variables.scene);
 		Assert.Null(GameObject.Find("Bush"));
@@ -60,6 +62,10 @@ public class BuildingTests
 		truck.SendMessage("OnTriggerEnter", new GameObject("Road", typeof(Collider)) { tag = "MoveTraffic" }.GetComponent<Collider>());
 		Scene.Run(30);
 		Assert.True(traffic.position.z > 4);
+		Assert.Equal("Site", Application.loadedLevelName);
+		Scene.Run(32);
+		Assert.Equal("Next", Application.loadedLevelName);
+		Assert.Equal(2, PlayerPrefs.GetInt("CurrentLevel", 0));
 	}
 
 	[Fact]
@@ -261,9 +267,10 @@ public class BuildingTests
 		Assert.Equal(Variables.tempScore, Variables.scoreBLevels[8]);
 		Assert.Equal(2, Variables.Total_Levels_Played);
 
-		Scene.Load("Roads");
+		Scene.Load("Roads", "Menu", "Roads", "Next");
 		GameObject player = new GameObject("Truck", typeof(MissionP2S10));
-		GameControllerP2S10.buildRoads = false;
+		Scene.Add<GameControllerP2S10>("GameController");
+		GameControllerP2S10.buildRoads = true;
 		Scene.Run(1);
 		for (int i = 0; i < 5; i++)
 		{
@@ -273,6 +280,9 @@ public class BuildingTests
 			Assert.False(arrow.activeSelf);
 		}
 		Assert.True(GameControllerP2S10.buildRoads);
+		Scene.Run(92);
+		Assert.Equal("Next", Application.loadedLevelName);
+		Assert.Equal(2, PlayerPrefs.GetInt("CurrentLevel", 0));
 	}
 
 	[Fact]

@@ -164,9 +164,14 @@ public class CityTests
 		AudioSource music = GameObject.Find("bgmusic").GetComponent<AudioSource>();
 		b.donationsReceived = 20;
 		Scene.Run(1);
+		float heading = b.transform.eulerAngles.y;
 		menu.PauseButton();
 		Engine.Hold(KeyCode.UpArrow);
+		Engine.Hold(KeyCode.RightArrow);
 		Scene.Run(3);
+		Engine.Release(KeyCode.RightArrow);
+		Assert.Equal(heading, b.transform.eulerAngles.y);
+		Assert.False(b.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("walk"));
 		Assert.Equal("Rs. 20 Million", GameObject.Find("StatsPanel").transform.FindChild("MoneyText").GetComponent<Text>().text);
 		Assert.True(GameObject.Find("PauseMenuCanvas").GetComponent<Canvas>().enabled && !GameObject.Find("HUDCanvas 1").GetComponent<Canvas>().enabled);
 		Assert.False(music.isPlaying);

@@ -79,6 +79,7 @@ public class EquipmentTests
 		Assert.Equal("02:05", clock.clockText.text);
 		Scene.Run(95);
 		Assert.Equal("BigEquipment", Application.loadedLevelName);
+		Assert.True(Variables.giveControlsToPlayer);
 		Assert.Equal(100, Variables.tempScore);
 		Assert.Equal(100, Variables.scoreELevels[0]);
 		Assert.True(Variables.CurrentLevel == 2 && Variables.Total_Levels_Played == 2);
@@ -156,8 +157,11 @@ public class EquipmentTests
 		Variables.scoreELevels[1] = 0;
 		Engine.Hold(KeyCode.UpArrow);
 		Scene.Run(10);
-		Engine.Release(KeyCode.UpArrow);
 		Assert.Equal(Constants.messages[27], Scene.bubble.messageText.text);
+		Assert.Equal(0, big.transform.position.z);
+		Scene.bubble.dismissMessage();
+		Scene.Run(10);
+		Engine.Release(KeyCode.UpArrow);
 		Assert.False(s.arrowLifter.activeSelf || s.smallCam.activeSelf);
 		Assert.True(s.bigCam.activeSelf);
 		Assert.Null(GameObject.Find("BigEquipmentObstacle"));
@@ -166,6 +170,9 @@ public class EquipmentTests
 		for (int i = 1; i <= 4; i++)
 		{
 			big.SendMessage("OnCollisionEnter", new Collision(new GameObject("BigBox") { tag = "EquipmentBoxBig" }));
+			Vector3 at = big.transform.position;
+			Scene.Run(5);
+			Assert.Equal(at, big.transform.position);
 			big.SendMessage("OnTriggerEnter", m.arrow.GetComponent<Collider>());
 			Scene.Run(95);
 			Assert.Equal(i < 4 ? "BigEquipment" : "Ceremony", Application.loadedLevelName);
@@ -341,5 +348,12 @@ public class EquipmentTests
 		go.transform.position = new Vector3(300, 0, 0);
 		Scene.Run(5);
 		Assert.Equal(new Vector3(300, 0, 0), go.transform.position);
+		go.transform.position = new Vector3(235, 0, 0);
+		Engine.Release(KeyCode.UpArrow);
+		Engine.Release(KeyCode.LeftArrow);
+		Scene.Run(60);
+		Vector3 stopped = go.transform.position;
+		Scene.Run(30);
+		Assert.Equal(stopped, go.transform.position);
 	}
 }

@@ -1,7 +1,8 @@
 /*
  * The speech bubble. showMessage queues a message and withholds control from the player;
  * Update shows the front message; the OK button calls dismissMessage, which drops it and,
- * once none is left, hides the bubble and gives control back.
+ * once none is left, hides the bubble and gives control back. The queue goes with the bubble's
+ * scene: OnDestroy clears it and gives control back.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -34,5 +35,10 @@ public class BubbleMessageController : MonoBehaviour {
 			bubble.SetActive(false);
 			Variables.giveControlsToPlayer = true;
 		}
+	}
+
+	void OnDestroy () {
+		queue.Clear();
+		Variables.giveControlsToPlayer = true;
 	}
 }

@@ -40,6 +40,7 @@ public class Go : MonoBehaviour {
 				thrust -= 0.01f;
 			}
 		}
+		if (thrust < 0f) thrust = 0;
 		
 		
 		if (Input.GetKey("right")) {

@@ -39,7 +39,7 @@ namespace UnityEngine
 		public static void Load(string name) { Load(Array.IndexOf(scenes, name), name); }
 		static void Load(int index, string name)
 		{
-			foreach (GameObject g in scene.ToArray()) g.destroyed = true;
+			foreach (GameObject g in scene.ToArray()) { g.destroyed = true; Destroyed(g); }
 			scene.Clear();
 			routines.Clear();
 			Application.loadedLevel = index;
@@ -53,8 +53,9 @@ namespace UnityEngine
 
 		/// <summary>
 		/// One frame: scaled time advances; then Awake for every script not yet awake, Start for those
-		/// not yet started, FixedUpdate and Update, each only while the script is enabled and its object
-		/// active; then due coroutines and Invokes. A scene asked for during the frame loads at its end.
+		/// not yet started, FixedUpdate (not at time scale 0) and Update, each only while the script is
+		/// enabled and its object active; then due coroutines and Invokes. A scene asked for during the
+		/// frame loads at its end.
 		/// </summary>
 		public static void Step(float seconds = 1f / 30)
 		{
@@ -67,7 +68,7 @@ namespace UnityEngine
 				if (!b.awoken && Live(b)) { b.awoken = true; Call(b, "Awake", null); }
 			foreach (MonoBehaviour b in behaviours)
 				if (b.awoken && !b.started && b.enabled && Live(b)) { b.started = true; Call(b, "Start", null); }
-			foreach (string message in new[] { "FixedUpdate", "Update" })
+			foreach (string message in Time.timeScale == 0 ? new[] { "Update" } : new[] { "FixedUpdate", "Update" })
 				foreach (MonoBehaviour b in behaviours)
 					if (b.started && b.enabled && Live(b)) Call(b, message, null);
 			foreach (Routine r in routines.ToArray())
@@ -121,12 +122,23 @@ namespace UnityEngine
 
 		internal static void Destroy(Object obj)
 		{
+			if (obj is MonoBehaviour b) Destroyed(b);
 			obj.destroyed = true;
 			if (obj is Component c) c.go.components.Remove(c);
 			if (!(obj is GameObject g)) return;
+			Destroyed(g);
 			foreach (Transform child in g.transform.children.ToArray()) Destroy(child.gameObject);
 			g.transform.SetParent(null);
 			scene.Remove(g);
+		}
+
+		/// <summary>Sends OnDestroy, once, to each awoken script that goes with the object.</summary>
+		static void Destroyed(GameObject g) { foreach (MonoBehaviour b in g.GetComponents<MonoBehaviour>()) Destroyed(b); }
+		static void Destroyed(MonoBehaviour b)
+		{
+			if (!b.awoken || b.destroyed) return;
+			b.destroyed = true;
+			Call(b, "OnDestroy", null);
 		}
 
 		/// <summary>Copies an object; a game object with its whole hierarchy, components and their fields.</summary>
