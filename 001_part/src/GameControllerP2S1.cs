@@ -27,7 +27,8 @@ public class GameControllerP2S1 : MonoBehaviour {
 		}
 	}
 
-	IEnumerator loadLevel(){
+	// Also ends the road scene (GameControllerP2S10).
+	public static IEnumerator loadLevel(){
 		yield return new WaitForSeconds(3);
 		WaitScript.showWait();
 		Variables.CurrentLevel += 1;

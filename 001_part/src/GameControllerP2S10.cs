@@ -1,9 +1,8 @@
 /*
  * The road scene's controller. MissionP2S10 sets buildRoads once every arrow is reached; the level
- * then ends as GameControllerP2S5.loadLevel does, without a time bonus or a best score of its own.
+ * then ends as the bushes scene's does (GameControllerP2S1.loadLevel).
  */
 using UnityEngine;
-using System.Collections;
 
 public class GameControllerP2S10 : MonoBehaviour {
 
@@ -21,18 +20,7 @@ public class GameControllerP2S10 : MonoBehaviour {
 	void Update(){
 		if(!levelUp && buildRoads){
 			levelUp = true;
-			StartCoroutine(loadLevel());
+			StartCoroutine(GameControllerP2S1.loadLevel());
 		}
-	}
-
-	IEnumerator loadLevel(){
-		yield return new WaitForSeconds(3);
-		WaitScript.showWait();
-		Variables.CurrentLevel += 1;
-		if(Variables.CurrentLevel>Variables.Total_Levels_Played){
-			Variables.Total_Levels_Played=Variables.CurrentLevel;
-		}
-		Variables.CheckHighScore();
-		Application.LoadLevel(Application.loadedLevel+1);
 	}
 }
