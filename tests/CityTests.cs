@@ -180,6 +180,12 @@ public class CityTests
 		Scene.Run(1);
 		Assert.True(music.isPlaying && GameObject.Find("HUDCanvas 1").GetComponent<Canvas>().enabled && !GameObject.Find("PauseMenuCanvas").GetComponent<Canvas>().enabled);
 		Assert.True(b.transform.position.z > 58.45f);
+		menu.PauseButton();
+		Engine.Release(KeyCode.UpArrow);
+		Scene.Run(1);
+		menu.ResumeButton();
+		Scene.Run(1);
+		Assert.True(b.anim.GetCurrentAnimatorStateInfo(0).IsName("donothing"));
 		menu.goHome();
 		Scene.Run(1);
 		Assert.Equal("MainMenu", Application.loadedLevelName);

@@ -394,7 +394,7 @@ public class BelvitoQuettaScript : MonoBehaviour
 				if (Input.GetKeyDown (KeyCode.UpArrow)) {
 					walkit ();
 				}
-				if (Input.GetKeyUp (KeyCode.UpArrow)) {
+				if (!Input.GetKey (KeyCode.UpArrow) && Input.touchCount == 0 && anim.GetCurrentAnimatorStateInfo(0).IsName("walk")) {
 					donothing ();
 					
 				}

@@ -67,7 +67,7 @@ public class GameControllerP2S5_2 : MonoBehaviour {
 			}
 		}
 
-		if(Variables.giveControlsToPlayer){
+		if(Variables.giveControlsToPlayer && !levelUp){
 			hudCanvas.SetActive(true);
 			if(playTime == 0) {
 				playTime = Time.time;

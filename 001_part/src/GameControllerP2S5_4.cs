@@ -57,7 +57,7 @@ public class GameControllerP2S5_4 : MonoBehaviour {
 			}
 		}
 
-		if(Variables.giveControlsToPlayer){
+		if(Variables.giveControlsToPlayer && !levelUp){
 			hudCanvas.SetActive(true);
 			if(playTime == 0) {
 				playTime = Time.time;

@@ -89,7 +89,7 @@ public class GameControllerP2S8 : MonoBehaviour
             }
         }
 
-        if (Variables.giveControlsToPlayer && messageShown)
+        if (Variables.giveControlsToPlayer && messageShown && !levelUp)
         {
             hudCanvas.SetActive(true);
             if (playTime == 0)

@@ -77,7 +77,7 @@ public class GameControllerP2S8_3: MonoBehaviour
                 slowFRCount = 0;
             }
         }
-        if (Variables.giveControlsToPlayer && messageShown)
+        if (Variables.giveControlsToPlayer && messageShown && !levelUp)
         {
             hudCanvas.SetActive(true);
             if (playTime == 0)

@@ -75,7 +75,7 @@ public class GameControllerP2S9 : MonoBehaviour
             }
         }
 
-		if (Variables.giveControlsToPlayer && messageShown) 
+		if (Variables.giveControlsToPlayer && messageShown && !levelUp) 
 		{
 			hudCanvas.SetActive (true);
 			if (playTime == 0) 

@@ -72,6 +72,7 @@ public class GameControllerP3S3 : MonoBehaviour
     private Animator animSurvivor;
     private Animator[] animDocEng;
     private bool Rotated;
+    private bool gameEnded;
     void Start()
     {
 
@@ -117,6 +118,7 @@ public class GameControllerP3S3 : MonoBehaviour
         {
             if (BelvitoSb.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("applause2"))
             {
+                confettiShown = true;
                 StartCoroutine(EnableRibbon());
                 foreach (GameObject confet in confetti)
                 {
@@ -125,8 +127,9 @@ public class GameControllerP3S3 : MonoBehaviour
             }
         }
 
-        if (survivor.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("EndGame"))
+        if (!gameEnded && survivor.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("EndGame"))
         {
+            gameEnded = true;
             StartCoroutine(EndGame());
         }
 

@@ -386,9 +386,7 @@ public class GameControls : MonoBehaviour
             if (Application.loadedLevelName == "DalvoLiaPeshawar_Phase1_Level1")
             {
                 // Below 20 fps the plane comes in by 3, below 25 fps by 1, and otherwise it goes
-                // out by 1 up to 500. The -= form hands the camera the new value, but the postfix
-                // forms hand it the old one; for example, a field of 80 at 22 fps gives the camera
-                // 80 and leaves the field at 79.
+                // out by 1 up to 500; the camera gets the new value.
                 if (myFPS < 20)
                 {
                     if (myClippingDistance > 60)
@@ -397,11 +395,11 @@ public class GameControls : MonoBehaviour
                 else if (myFPS < 25)
                 {
                     if (myClippingDistance > 60)
-                        myOnlyCamera.farClipPlane = myClippingDistance--;
+                        myOnlyCamera.farClipPlane = myClippingDistance -= 1f;
                 }
                 else if (myFPS >= 25 && myClippingDistance < 500)
                 {
-                    myOnlyCamera.farClipPlane = myClippingDistance++;
+                    myOnlyCamera.farClipPlane = myClippingDistance += 1f;
                 }
             }
     }

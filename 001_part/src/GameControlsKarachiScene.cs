@@ -64,6 +64,7 @@ public class GameControlsKarachiScene : MonoBehaviour
 
         if (Application.loadedLevelName == "DalvoLiaPeshawar_Phase1_Level1")
         {
+            myOnlyCamera = GameObject.Find("Main Camera").GetComponent<Camera>();
         }
          
         // Requests 30 frames per second.
@@ -335,8 +336,7 @@ public class GameControlsKarachiScene : MonoBehaviour
             if (Application.loadedLevelName == "DalvoLiaPeshawar_Phase1_Level1")
             {
                 // Below 20 fps the plane comes in by 3, from 20 to under 30 fps by 1, and at 40
-                // fps or more it goes out by 1 up to 500; between 30 and 40 fps it holds. The
-                // postfix forms give the camera the value before the change.
+                // fps or more it goes out by 1 up to 500; between 30 and 40 fps it holds.
                 if (myFPS < 20)
                 {
                     if (myClippingDistance > 60 && myOnlyCamera != null)
@@ -347,12 +347,12 @@ public class GameControlsKarachiScene : MonoBehaviour
                     if (myOnlyCamera != null)
                     {
                         if (myClippingDistance > 60)
-                            myOnlyCamera.farClipPlane = myClippingDistance--;
+                            myOnlyCamera.farClipPlane = myClippingDistance -= 1f;
                     }
                 }
                 else if (myFPS >= 40 && myClippingDistance < 500 && myOnlyCamera != null)
                 {
-                    myOnlyCamera.farClipPlane = myClippingDistance++;
+                    myOnlyCamera.farClipPlane = myClippingDistance += 1f;
                 }
             }
     }

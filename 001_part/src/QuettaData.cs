@@ -38,7 +38,7 @@ public class QuettaData : MonoBehaviour
         {
             levelIndex = 7;
         }
-        else if (Application.loadedLevelName == "InCity1_Islambad")
+        else if (Application.loadedLevelName == "InCity1_Islamabad")
         {
             levelIndex = 10;
         }
