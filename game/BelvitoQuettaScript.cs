@@ -452,8 +452,8 @@ public class BelvitoQuettaScript : MonoBehaviour
 				//delete old
 
 				if (Vector3.Distance (((GameObject)publicQueue.Peek ()).transform.position, transform.position) > QuettaData.dummydistance) {
-					GameObject tom = (GameObject)publicQueue.Dequeue ();
-					Destroy (tom);
+					GameObject oldest = (GameObject)publicQueue.Dequeue ();
+					Destroy (oldest);
 
 				}
 					

@@ -176,9 +176,9 @@ public class GameControllerP2S5_3 : MonoBehaviour {
 		secCam.SetActive(true);
 	}
 
-	IEnumerator loadLevel(int level, bool flag){
+	IEnumerator loadLevel(int level, bool won){
 		yield return new WaitForSeconds(3);
-		if(flag){
+		if(won){
 			Variables.tempScore+=(int)TimeController.mins*20+(int)TimeController.secs*10;
 			if(Variables.tempScore>Variables.scoreBLevels[5]){
 				Variables.scoreBLevels[5]=Variables.tempScore;

@@ -95,20 +95,20 @@ public class GameControls : MonoBehaviour
             GameObject f = (GameObject)Instantiate(Resources.Load("drivescene/QuadFlipped", typeof(GameObject)), donor[i].transform.position, donor[i].transform.rotation);
             GameObject p = (GameObject)Instantiate(Resources.Load("drivescene/PublicQuad", typeof(GameObject)), donor[i].transform.position, donor[i].transform.rotation);
 
-            Vector3 anglef = f.transform.localScale;
-            Vector3 anglep = p.transform.localScale;
+            Vector3 scalef = f.transform.localScale;
+            Vector3 scalep = p.transform.localScale;
             // The two quads are turned 90 degrees to either side of the marker so they face
             // opposite ways, then halved in size and lifted 0.7 units.
             f.transform.Rotate(0, 90, 0);
             p.transform.Rotate(0, -90, 0);
-            anglef.x *= 0.5f;
-            anglef.y *= 0.5f;
-            anglef.z *= 0.5f;
-            anglep.x *= 0.5f;
-            anglep.y *= 0.5f;
-            anglep.z *= 0.5f;
-            f.transform.localScale = anglef;
-            p.transform.localScale = anglep;
+            scalef.x *= 0.5f;
+            scalef.y *= 0.5f;
+            scalef.z *= 0.5f;
+            scalep.x *= 0.5f;
+            scalep.y *= 0.5f;
+            scalep.z *= 0.5f;
+            f.transform.localScale = scalef;
+            p.transform.localScale = scalep;
             f.transform.Translate(0, 0.7f, 0);
             p.transform.Translate(0, 0.7f, 0);
          }
@@ -128,16 +128,16 @@ public class GameControls : MonoBehaviour
             f.transform.Translate(0, 0.7f, 0);
             p.transform.Translate(0, 0.7f, 0);
             
-            Vector3 anglef = f.transform.localScale;
-            Vector3 anglep = p.transform.localScale;
-            anglef.x *= 0.5f;
-            anglef.y *= 0.5f;
-            anglef.z *= 0.5f;
-            anglep.x *= 0.5f;
-            anglep.y *= 0.5f;
-            anglep.z *= 0.5f;
-            f.transform.localScale= anglef;
-            p.transform.localScale= anglep;
+            Vector3 scalef = f.transform.localScale;
+            Vector3 scalep = p.transform.localScale;
+            scalef.x *= 0.5f;
+            scalef.y *= 0.5f;
+            scalef.z *= 0.5f;
+            scalep.x *= 0.5f;
+            scalep.y *= 0.5f;
+            scalep.z *= 0.5f;
+            f.transform.localScale= scalef;
+            p.transform.localScale= scalep;
         }
 
         // The panel must be active first, because GameObject.Find only returns active objects and

@@ -34,10 +34,10 @@ public class HitDonationLeft : MonoBehaviour {
 			// away from Belvito.
 			other.gameObject.transform.Translate(0,0,-10);
 
-			string test = other.transform.parent.FindChild("LabelDad").transform.FindChild("DonationLabel").GetComponent<TextMesh>().text;
-			string[] test2 = test.Split(' ');
+			string label = other.transform.parent.FindChild("LabelDad").transform.FindChild("DonationLabel").GetComponent<TextMesh>().text;
+			string[] words = label.Split(' ');
 			// Only the first space-separated word is parsed, so "25 Million" gives 25.
-			int donation = int.Parse(test2[0]);
+			int donation = int.Parse(words[0]);
 
 			script.donationsReceived += donation;
 			GameObject.Find("MoneyPanel").gameObject.transform.FindChild("MoneyText").GetComponent<UnityEngine.UI.Text>().text = "Rs." + script.donationsReceived + " Million";
