@@ -381,7 +381,7 @@ public class BelvitoQuettaScript : MonoBehaviour
 
 			if (Variables.giveControlsToPlayer) {
 				if (Input.GetKey (KeyCode.UpArrow)) {
-					transform.Translate (0.0f, 0.0f, 8.0f * Time.deltaTime);
+					transform.Translate (0.0f, 0.0f, speed * Time.deltaTime);
 					Vector3 p = transform.position;
 					p.y = 0f;
 					transform.position = p;
@@ -415,7 +415,7 @@ public class BelvitoQuettaScript : MonoBehaviour
 					if (Input.GetTouch (i).phase == TouchPhase.Stationary || Input.GetTouch (i).phase == TouchPhase.Moved) {
 
 
-						transform.Translate (0.0f, 0.0f, 8.0f * Time.deltaTime);
+						transform.Translate (0.0f, 0.0f, speed * Time.deltaTime);
 						Vector3 p = transform.position;
 						p.y = 0f;
 						transform.position = p;

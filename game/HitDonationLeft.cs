@@ -1,7 +1,7 @@
 /*
- * Handles a Money object entering this trigger in gamestate 1004: it passes the object to Belvito's
- * BelvitoQuettaScript, adds the labelled donation to the total, refreshes the money and score text,
- * and plays a handshake.
+ * Handles a Money object entering this trigger in Belvito's GAME_STATE_USERCONTROL: it passes the
+ * object to his BelvitoQuettaScript, adds the labelled donation to the total, refreshes the money
+ * and score text, and plays a handshake.
  */
 using UnityEngine;
 
@@ -25,7 +25,7 @@ public class HitDonationLeft : MonoBehaviour {
 	{
 		var script = belvito.GetComponent<BelvitoQuettaScript>();
 
-		if(other.name == "Money" && BelvitoQuettaScript.gamestate == 1004)
+		if(other.name == "Money" && BelvitoQuettaScript.gamestate == BelvitoQuettaScript.GAME_STATE_USERCONTROL)
 		{
 			script.receiveLeftState(other.gameObject);
 			script.nowMoney = other.gameObject;
