@@ -19,9 +19,8 @@ public class DonorScript : MonoBehaviour {
 			thelight.SetActive(false);
 			justin.transform.GetComponent<Animator>().Play("Collect From Truck Left Level Alternative ");
 			if (col.gameObject.tag == "pickup_truck") {
-				var newX = transform.position.x - 0.1f;
 				var newPosition = transform.position;
-				newPosition.x = newX;
+				newPosition.x -= 0.1f;
 				transform.position = newPosition;
 			}
 		}

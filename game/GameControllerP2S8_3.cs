@@ -90,7 +90,6 @@ public class GameControllerP2S8_3: MonoBehaviour
                 float reducedTime = Time.time - pauseTime;
                 playTime += reducedTime;
                 pauseTime = 0;
-                pauseTime = 0;
                 hudCanvas.SetActive(false);
             }
 				

@@ -16,19 +16,18 @@ public class Go : MonoBehaviour {
 
 	public void Start (){
 		RigidBody = GetComponent<Rigidbody>();
-		RigidBody = this.transform.GetComponent<Rigidbody>();
 		thrust = 0;
 		justin = GameObject.Find("Justin");
 	}
 
 	public void  Update (){
 		if(Input.GetKeyDown("1")){
-			FirstCamera.enabled = (true);
-			SecondCamera.enabled = (false);
+			FirstCamera.enabled = true;
+			SecondCamera.enabled = false;
 		}
 		if(Input.GetKeyDown("2")){
-			FirstCamera.enabled = (false);
-			SecondCamera.enabled = (true);
+			FirstCamera.enabled = false;
+			SecondCamera.enabled = true;
 		}
 
 		if (Input.GetKey("up")) {
@@ -65,15 +64,13 @@ public class Go : MonoBehaviour {
 		if (transform.position.x <= 240 && transform.position.x >= 230) {
 			transform.Translate ((right - left), 0, (1 * thrust));
 			if (transform.position.x < 230) {
-				int newX = 230;
 				var newPosition = transform.position;
-				newPosition.x = newX;
+				newPosition.x = 230;
 				transform.position = newPosition;
 			}
 			if (transform.position.x > 240) {
-				int newX = 240;
 				var newPosition = transform.position;
-				newPosition.x = newX;
+				newPosition.x = 240;
 				transform.position = newPosition;
 			}
 		}

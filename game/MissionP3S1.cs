@@ -84,7 +84,6 @@ public class MissionP3S1 : MonoBehaviour {
 			hasAbox = false;
 			Vector3 temp;		
 			temp = currentBox.transform.position;
-			temp = currentBox.transform.position;
 			temp.y = temp.y - 1f;
 			currentBox.transform.position = temp;
 			

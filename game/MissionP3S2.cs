@@ -100,7 +100,6 @@ public class MissionP3S2 : MonoBehaviour {
 				hasAbox = false;
 				Vector3 temp;		
 				temp = currentBox.transform.position;
-				temp = currentBox.transform.position;
 				temp.y = temp.y - 1f;
 				currentBox.transform.position = temp;
 				

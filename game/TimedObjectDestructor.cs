@@ -2,7 +2,7 @@ using UnityEngine;
 
 [System.Serializable]
 public class TimedObjectDestructor : MonoBehaviour {
-	public float timeOut = 1.000000F;
+	public float timeOut = 1f;
 	public bool detachChildren = false;
 
 	public void  Awake (){
