@@ -16,8 +16,8 @@ public class PauseMenuEnabler : MonoBehaviour {
 		Time.timeScale = 0;
 		Variables.giveControlsToPlayer = false;
 
-		(GameObject.Find("HUDCanvas").gameObject).GetComponent<Canvas>().enabled = false;
-		(GameObject.Find("PauseMenuCanvas").gameObject).GetComponent<Canvas>().enabled = true;
+		GameObject.Find("HUDCanvas").gameObject.GetComponent<Canvas>().enabled = false;
+		GameObject.Find("PauseMenuCanvas").gameObject.GetComponent<Canvas>().enabled = true;
 
 		pastVolume = AudioListener.volume;
 		AudioListener.volume = 0f;
@@ -29,8 +29,8 @@ public class PauseMenuEnabler : MonoBehaviour {
 		Time.timeScale = 1;
 		Variables.giveControlsToPlayer = true;
 
-		(GameObject.Find("HUDCanvas").gameObject).GetComponent<Canvas>().enabled = true;
-		(GameObject.Find("PauseMenuCanvas").gameObject).GetComponent<Canvas>().enabled = false;
+		GameObject.Find("HUDCanvas").gameObject.GetComponent<Canvas>().enabled = true;
+		GameObject.Find("PauseMenuCanvas").gameObject.GetComponent<Canvas>().enabled = false;
 
 		AudioListener.volume = pastVolume;
 	}
